@@ -1,0 +1,36 @@
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using Telerik.Windows.Data;
+using VALRELIO.Entities;
+
+namespace VALRELIO.Gui
+{
+	/// <summary>
+	/// Counts students with at least one full-day participation, each counted once however many
+	/// such participations they have.
+	/// </summary>
+	public class FullTimeCountFunction : AggregateFunction<Student, int>
+	{
+
+		public Day? Day { get; set; }
+
+		public FullTimeCountFunction() : base()
+		{
+			// Day is still null inside the constructor, since initializers run afterwards, so this
+			// branch is always taken.
+			if(Day == null)
+			{
+				this.AggregationExpression =
+					items =>
+						items.Where(student => student.Participations.Any(participation => participation.Offering.FullDay)).Sum(student => 1);
+			}
+			else
+			{
+				this.AggregationExpression =
+					items =>
+						items.Where(student => student.Participations.Any(participation => participation.Offering.Day == ((int?)Day) && participation.Offering.FullDay)).Sum(student => 1);
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace VALRELIO.Licence
+{
+    public class InvalidLicenceException : Exception
+    {
+        public InvalidLicenceException()
+            : base()
+        {
+        }
+    }
+}

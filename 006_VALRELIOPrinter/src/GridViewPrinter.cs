@@ -1,0 +1,57 @@
+using VALRELIO.Common;
+using VALRELIO.Entities;
+using MigraDoc.DocumentObjectModel;
+using System.Windows.Media;
+using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDoc.DocumentObjectModel.Shapes.Charts;
+using MigraDoc.DocumentObjectModel.Tables;
+using Telerik.Windows.Controls;
+
+using Color = System.Windows.Media.Color;
+using Debug = System.Diagnostics.Debug;
+using Document = MigraDoc.DocumentObjectModel.Document;
+using Font = MigraDoc.DocumentObjectModel.Font;
+using Orientation = VALRELIO.Common.Orientation;
+using Rectangle = System.Windows.Shapes.Rectangle;
+using Row = MigraDoc.DocumentObjectModel.Tables.Row;
+using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+
+namespace VALRELIO.Printer
+{
+    /// <summary>
+    /// Prints a single grid as one table with optional heading, subheading and stretching to full
+    /// width.
+    /// </summary>
+    public class GridViewPrinter : AbstractPrinter
+    {
+        private RadGridView gridView;
+        private string heading;
+        private string subHeading;
+        private bool fullWidth;
+
+        public GridViewPrinter(Configuration configuration, RadGridView gridView, string licenceOwner,
+            string heading, string subHeading, bool fullWidth) : base(configuration, licenceOwner)
+        {
+            this.gridView = gridView;
+            this.heading = heading;
+            this.subHeading = subHeading;
+            this.fullWidth = fullWidth;
+        }
+
+        public override Document Print(Orientation orientation)
+        {
+            var rawTable = RawTable.FromRadGridView(gridView, heading);
+            // false is handed on as the firstTable flag of AddCompleteTable, so a blank line is
+            // added before the heading at the top of the page.
+            return GenerateDocument(rawTable, false, orientation);
+        }
+
+        private Document GenerateDocument(RawTable rawTable, bool newPageForEveryTable, Orientation orientation)
+        {
+            var document = PrepareDocument(orientation);
+            AddCompleteTable(document, rawTable, fullWidth, newPageForEveryTable, subHeading);
+            return document;
+        }
+
+    }
+}
