@@ -23,7 +23,7 @@ namespace VALRELIO.Common
         /// Returns the Description of a Enum Constant from its runtime value.
         /// ex. string description = EnumHelper.GetDescription(Fruit.Banana);
         /// </summary>
-        public static string GetDescription(Enum enumObj)
+        public static string GetDescription(this Enum enumObj)
         {
             // Combined flag values have no single field, so GetField returns null and this throws.
             object[] attribArray = enumObj.GetType().GetField(enumObj.ToString()).GetCustomAttributes(false);

@@ -1,4 +1,3 @@
-using VALRELIO.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -51,13 +51,13 @@ namespace VALRELIO.Persistence
                         using (SQLiteCommand com = new SQLiteCommand(String.Format("ALTER TABLE [Offerings] ADD COLUMN [FullDay] bit NOT NULL DEFAULT 0;"), con))
                             com.ExecuteNonQuery();
 
-                // Runs the backfill only while no Klassenkonferenz row is still marked not
+                // Runs the backfill only while no lunch row is still marked not
                 // full-day.
-                using (SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM Offerings WHERE FullDay != 1 AND OfferingType=" + (int)OfferingType.Klassenkonferenz, con))
+                using (SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM Offerings WHERE FullDay != 1 AND OfferingType=" + (int)OfferingType.LUNCH, con))
                     if ((long)cmd.ExecuteScalar() == 0)
                     {
-                        using (SQLiteCommand com = new SQLiteCommand(String.Format("UPDATE [Offerings] SET [FullDay] = 1 WHERE [OfferingType] = " + (int)OfferingType.Klassenkonferenz
-                            + " OR [OfferingType] = " + (int)OfferingType.Lehrerkonferenz + " OR [OfferingType] = " + (int)OfferingType.Beratungstage + ";"), con))
+                        using (SQLiteCommand com = new SQLiteCommand(String.Format("UPDATE [Offerings] SET [FullDay] = 1 WHERE [OfferingType] = " + (int)OfferingType.LUNCH
+                            + " OR [OfferingType] = " + (int)OfferingType.LEARN_TIME + " OR [OfferingType] = " + (int)OfferingType.AG + ";"), con))
                             com.ExecuteNonQuery();
 
                         // Rows whose FullDay is NULL are set to 0.

@@ -1,20 +1,20 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System;
 using System.Linq;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
-using Color = MigraDoc.DocumentObjectModel.Color;
-using Colors = MigraDoc.DocumentObjectModel.Colors;
+using Color = MigraDocCore.DocumentObjectModel.Color;
+using Colors = MigraDocCore.DocumentObjectModel.Colors;
 using Debug = System.Diagnostics.Debug;
-using Font = MigraDoc.DocumentObjectModel.Font;
+using Font = MigraDocCore.DocumentObjectModel.Font;
 using Orientation = VALRELIO.Common.Orientation;
-using Row = MigraDoc.DocumentObjectModel.Tables.Row;
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using Row = MigraDocCore.DocumentObjectModel.Tables.Row;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 
 namespace VALRELIO.Printer
 {
@@ -85,7 +85,7 @@ namespace VALRELIO.Printer
             {
                 DefaultPageSetup =
                 {
-                    Orientation = orientation == Orientation.LandScape ? MigraDoc.DocumentObjectModel.Orientation.Landscape : MigraDoc.DocumentObjectModel.Orientation.Portrait,
+                    Orientation = orientation == Orientation.LANDSCAPE ? MigraDocCore.DocumentObjectModel.Orientation.Landscape : MigraDocCore.DocumentObjectModel.Orientation.Portrait,
                     TopMargin = Unit.FromCentimeter(1.5),
                     BottomMargin = Unit.FromCentimeter(1.5),
                     LeftMargin = Unit.FromCentimeter(1.5),
@@ -364,9 +364,9 @@ namespace VALRELIO.Printer
                 document.LastSection.AddParagraph().AddLineBreak();
         }
 
-        protected MigraDoc.DocumentObjectModel.Color ToMigraDocColor(System.Windows.Media.Color color)
+        protected MigraDocCore.DocumentObjectModel.Color ToMigraDocColor(System.Windows.Media.Color color)
         {
-            return new MigraDoc.DocumentObjectModel.Color(color.R, color.G, color.B);
+            return new MigraDocCore.DocumentObjectModel.Color(color.R, color.G, color.B);
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace VALRELIO.Printer
         /// </summary>
         protected static double GetPageWidth(Document document)
         {
-            if (document.DefaultPageSetup.Orientation == MigraDoc.DocumentObjectModel.Orientation.Landscape)
+            if (document.DefaultPageSetup.Orientation == MigraDocCore.DocumentObjectModel.Orientation.Landscape)
                 return document.DefaultPageSetup.PageHeight - document.DefaultPageSetup.TopMargin -
                        document.DefaultPageSetup.BottomMargin;
             else

@@ -1,6 +1,6 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.Collections.ObjectModel;
 using Telerik.Windows.Controls;
 using Orientation = VALRELIO.Common.Orientation;

@@ -1,20 +1,20 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System.Windows.Media;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel.Tables;
 using Telerik.Windows.Controls;
 
 using Color = System.Windows.Media.Color;
 using Debug = System.Diagnostics.Debug;
-using Document = MigraDoc.DocumentObjectModel.Document;
-using Font = MigraDoc.DocumentObjectModel.Font;
+using Document = MigraDocCore.DocumentObjectModel.Document;
+using Font = MigraDocCore.DocumentObjectModel.Font;
 using Orientation = VALRELIO.Common.Orientation;
 using Rectangle = System.Windows.Shapes.Rectangle;
-using Row = MigraDoc.DocumentObjectModel.Tables.Row;
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using Row = MigraDocCore.DocumentObjectModel.Tables.Row;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
 
 namespace VALRELIO.Printer
 {

@@ -1,6 +1,6 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

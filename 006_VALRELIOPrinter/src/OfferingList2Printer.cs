@@ -1,7 +1,7 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Collections.Generic;
 using System.Linq;
 using Orientation = VALRELIO.Common.Orientation;
@@ -90,7 +90,7 @@ namespace VALRELIO.Printer
 
 				document.LastSection.AddParagraph().AddLineBreak();
 
-				RawTable table = new RawTable(columns);
+				RawTable table = new RawTable(columns, null);
 
 				int number = 1;
 				// Lists only pupils with a participation in this offering, sorted by class name

@@ -1,7 +1,7 @@
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Collections.Generic;
 using System.Linq;
 using Orientation = VALRELIO.Common.Orientation;
@@ -90,7 +90,7 @@ namespace VALRELIO.Printer
 
 				document.LastSection.AddParagraph().AddLineBreak();
 
-				RawTable table = new RawTable(columns);
+				RawTable table = new RawTable(columns, null);
 
 				int number = 1;
 				// Pupils without a class sort as an empty class name and therefore come first,

@@ -2,11 +2,12 @@ namespace VALRELIO.Printer
 {
     using VALRELIO.Common;
     using VALRELIO.Entities;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Shapes;
-    using MigraDoc.DocumentObjectModel.Tables;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.Tables;
     using System.Collections.Generic;
     using System.Linq;
+    using Orientation = VALRELIO.Common.Orientation;
 
     /// <summary>
     /// Builds the weekly overview table. Only offerings flagged FullDay appear. Rows are grouped by
@@ -49,7 +50,7 @@ namespace VALRELIO.Printer
             this.offerings = offerings.OrderBy(o => o.Acronym).ToList();
             // The Friday column is added when any full-day Friday offering exists, whatever its
             // type. One Friday club is enough to show the column for the whole table.
-            var isFridayFullDay = this.offerings.Where(o => o.Day == Day.Friday && o.FullDay).Any();
+            var isFridayFullDay = this.offerings.Where(o => o.Day == Day.FRIDAY && o.FullDay).Any();
 
             Document document = this.PrepareDocument(orientation);
 
@@ -121,7 +122,7 @@ namespace VALRELIO.Printer
             // Group offerings take two rows per acronym. The top row holds the teacher and the
             // bottom row holds the child count. The thick bottom border on the second row
             // separates one acronym from the next.
-            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.AfterSchool && o.FullDay).Select(o => o.Acronym).Distinct())
+            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.GROUP_UNTIL_13 && o.FullDay).Select(o => o.Acronym).Distinct())
             {
                 var row1 = table.AddRow();
                 var row2 = table.AddRow();
@@ -140,7 +141,7 @@ namespace VALRELIO.Printer
 
                 // A weekday with no matching full-day offering leaves both cells empty and
                 // unshaded. A missing teacher still shades the cell but shows an empty name.
-                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Monday && o.FullDay).FirstOrDefault();
+                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.MONDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[1].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -152,7 +153,7 @@ namespace VALRELIO.Printer
                     row2[1].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsMonday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Tuesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.TUESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[2].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -160,7 +161,7 @@ namespace VALRELIO.Printer
                     row2[2].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsTuesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Wednesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.WEDNESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[3].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -168,7 +169,7 @@ namespace VALRELIO.Printer
                     row2[3].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsWednesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Thursday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.THURSDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[4].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -176,7 +177,7 @@ namespace VALRELIO.Printer
                     row2[4].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsThursday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Friday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.FRIDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[5].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -187,7 +188,7 @@ namespace VALRELIO.Printer
 
             // Lunch offerings use the same two-row layout as groups. Only the shading colour
             // differs.
-            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.Lunch && o.FullDay).Select(o => o.Acronym).Distinct())
+            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.LUNCH && o.FullDay).Select(o => o.Acronym).Distinct())
             {
                 var row1 = table.AddRow();
                 var row2 = table.AddRow();
@@ -204,7 +205,7 @@ namespace VALRELIO.Printer
                 row1[0].Shading.Color = this.lunchBackgroundColor;
                 row1[0].VerticalAlignment = VerticalAlignment.Center;
 
-                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Monday && o.FullDay).FirstOrDefault();
+                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.MONDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[1].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -212,7 +213,7 @@ namespace VALRELIO.Printer
                     row2[1].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsMonday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Tuesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.TUESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[2].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -220,7 +221,7 @@ namespace VALRELIO.Printer
                     row2[2].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsTuesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Wednesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.WEDNESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[3].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -228,7 +229,7 @@ namespace VALRELIO.Printer
                     row2[3].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsWednesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Thursday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.THURSDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[4].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -236,7 +237,7 @@ namespace VALRELIO.Printer
                     row2[4].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsThursday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Friday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.FRIDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[5].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -247,7 +248,7 @@ namespace VALRELIO.Printer
 
             // Study-time offerings follow the same two-row layout, shaded with the study-time
             // colour.
-            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.Learntime && o.FullDay).Select(o => o.Acronym).Distinct())
+            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.LEARN_TIME && o.FullDay).Select(o => o.Acronym).Distinct())
             {
                 var row1 = table.AddRow();
                 var row2 = table.AddRow();
@@ -262,7 +263,7 @@ namespace VALRELIO.Printer
                 row1[0].Shading.Color = this.learntimeBackgroundColor;
                 row1[0].VerticalAlignment = VerticalAlignment.Center;
 
-                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Monday && o.FullDay).FirstOrDefault();
+                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.MONDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[1].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -270,7 +271,7 @@ namespace VALRELIO.Printer
                     row2[1].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsMonday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Tuesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.TUESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
 
@@ -279,7 +280,7 @@ namespace VALRELIO.Printer
                     row2[2].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsTuesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Wednesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.WEDNESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[3].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -287,7 +288,7 @@ namespace VALRELIO.Printer
                     row2[3].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsWednesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Thursday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.THURSDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[4].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -295,7 +296,7 @@ namespace VALRELIO.Printer
                     row2[4].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsThursday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Friday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.FRIDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[5].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -306,7 +307,7 @@ namespace VALRELIO.Printer
 
             // Clubs take three rows per acronym: teacher, offering name, then child count. The
             // thick border therefore goes on the third row.
-            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.AGStart && o.FullDay).Select(o => o.Acronym).Distinct())
+            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.AG && o.FullDay).Select(o => o.Acronym).Distinct())
             {
                 var row1 = table.AddRow();
                 var row2 = table.AddRow();
@@ -326,7 +327,7 @@ namespace VALRELIO.Printer
                 row1[0].Shading.Color = this.agBackgroundColor;
                 row1[0].VerticalAlignment = VerticalAlignment.Center;
 
-                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Monday && o.FullDay).FirstOrDefault();
+                var offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.MONDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[1].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -339,7 +340,7 @@ namespace VALRELIO.Printer
                     row3[1].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsMonday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Tuesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.TUESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[2].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -348,7 +349,7 @@ namespace VALRELIO.Printer
                     row3[2].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsTuesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Wednesday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.WEDNESDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[3].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -357,7 +358,7 @@ namespace VALRELIO.Printer
                     row3[3].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsWednesday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Thursday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.THURSDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[4].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);
@@ -366,7 +367,7 @@ namespace VALRELIO.Printer
                     row3[4].AddParagraph().AddFormattedText(this.students.Where(s => s.OfferingsThursday.Any(o => o.Acronym == distinctAcronym)).Count().ToString() + " Kinder", FONT_CELLS);
                 }
 
-                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.Friday && o.FullDay).FirstOrDefault();
+                offering = this.offerings.Where(o => o.Acronym == distinctAcronym && o.Day == Day.FRIDAY && o.FullDay).FirstOrDefault();
                 if (offering != null)
                 {
                     row1[5].AddParagraph().AddFormattedText(offering.Teacher != null ? offering.Teacher.Name : "", FONT_CELLS);

@@ -1,5 +1,5 @@
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using PdfSharpCore.Pdf;
 
 namespace VALRELIO.Printer
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using Telerik.Windows.Controls;
 
 namespace VALRELIO.Printer

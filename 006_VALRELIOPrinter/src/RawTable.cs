@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALRELIO.Common;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using VALRELIO.Common;
 using VALRELIO.Entities;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
+using Orientation = VALRELIO.Common.Orientation;
 
 namespace VALRELIO.Printer
 {
@@ -86,11 +87,11 @@ namespace VALRELIO.Printer
                     });
                 var rawTable = new RawTable(columns, null);
 
-                // This call order fixes the row order on every card: Mixed, Free, Project, Course.
-                AddCardRow(student, useFriday, rawTable, OfferingType.Mixed);
-                AddCardRow(student, useFriday, rawTable, OfferingType.Free);
-                AddCardRow(student, useFriday, rawTable, OfferingType.Project);
-                AddCardRow(student, useFriday, rawTable, OfferingType.Course);
+                // This call order fixes the row order on every card: Betreuung, Mittagessen, Lernzeit, AG.
+                AddCardRow(student, useFriday, rawTable, OfferingType.GROUP_UNTIL_13);
+                AddCardRow(student, useFriday, rawTable, OfferingType.LUNCH);
+                AddCardRow(student, useFriday, rawTable, OfferingType.LEARN_TIME);
+                AddCardRow(student, useFriday, rawTable, OfferingType.AG);
 
                 AddCompleteTable(doc,
                     rawTable, true, true,
