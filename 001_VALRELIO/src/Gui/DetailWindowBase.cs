@@ -1,4 +1,3 @@
-using VALRELIO.DataContainer;
 using VALRELIO.Persistence;
 using System;
 using System.ComponentModel;

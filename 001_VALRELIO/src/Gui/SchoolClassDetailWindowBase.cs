@@ -1,6 +1,3 @@
-using VALRELIO.Controllers;
-using VALRELIO.Data;
-using VALRELIO.DataContainer;
 using System.Windows;
 using Telerik.Windows.Controls;
 using VALRELIO.Entities;

@@ -1,7 +1,3 @@
-using VALRELIO.Controllers;
-using VALRELIO.Data;
-using VALRELIO.DataContainer;
-using VALRELIO.Services;
 using System.Windows;
 using Telerik.Windows.Controls;
 using System.Collections.ObjectModel;

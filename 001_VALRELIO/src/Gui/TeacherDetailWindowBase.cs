@@ -1,4 +1,3 @@
-using VALRELIO.DataContainer;
 using VALRELIO.Entities;
 using System.Windows;
 
