@@ -1,20 +1,59 @@
 // Stand-in for Telerik UI for WPF's grid (the product is not served): only the members this
-// project calls, written from its callers.
+// project calls, written from its callers. The grid is a read-only WPF DataGrid that shows its
+// ItemsSource through its own columns; Items holds the rows that pass FilterDescriptors. Inline
+// editing (so RowEditEnded and CellValidating never come), applying SortDescriptors and showing
+// aggregates are not rebuilt.
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Media;
+using Telerik.Windows.Controls.GridView;
+using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
-    public class GridViewColumn : FrameworkContentElement
+    /// <summary>
+    /// A column whose UniqueName is the property path of its value; without a Binding of its own it
+    /// shows that path. Each cell's content sits in a GridViewCell.
+    /// </summary>
+    public class GridViewColumn : DataGridTextColumn
     {
-        public object Header { get; set; }
-        public string UniqueName { get; set; }
-        public bool IsVisible { get; set; } = true;
-        public bool IsReadOnly { get; set; }
-        public int DisplayIndex { get; set; }
+        private string uniqueName;
+
+        public string UniqueName
+        {
+            get { return uniqueName; }
+            set
+            {
+                uniqueName = value;
+                if (Binding == null)
+                    Binding = new Binding(value);
+            }
+        }
+
+        public bool IsVisible
+        {
+            get { return Visibility == Visibility.Visible; }
+            set { Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
+        }
+
         public TextAlignment HeaderTextAlignment { get; set; }
+
+        public Collection<AggregateFunction> AggregateFunctions { get; } = new Collection<AggregateFunction>();
+
+        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
+        {
+            var gridViewCell = new GridViewCell { Column = this, Content = base.GenerateElement(cell, dataItem) };
+            gridViewCell.Loaded += (sender, e) => (DataGridOwner as RadGridView)?.RaiseCellLoaded(gridViewCell);
+            return gridViewCell;
+        }
     }
 
     public class GridViewBoundColumnBase : GridViewColumn { }
@@ -27,16 +66,209 @@ namespace Telerik.Windows.Controls
         public GridViewColumn this[string uniqueName] => this.FirstOrDefault(c => c.UniqueName == uniqueName);
     }
 
-    public class RadGridView : ItemsControl
+    /// <summary>The rows that pass the grid's filter, and the count of all rows of its source.</summary>
+    public class DataItemCollection : IEnumerable
     {
-        public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
+        private readonly RadGridView grid;
+
+        internal DataItemCollection(RadGridView grid)
+        {
+            this.grid = grid;
+        }
+
+        private ItemCollection View => ((ItemsControl)grid).Items;
+
+        public int Count => View.Count;
+
+        public int TotalItemCount => grid.ItemsSource?.Cast<object>().Count() ?? 0;
+
+        public object this[int index] => View[index];
+
+        public int IndexOf(object item) => View.IndexOf(item);
+
+        public IEnumerator GetEnumerator() => ((IEnumerable)View).GetEnumerator();
     }
+
+    [System.Windows.Markup.ContentProperty("Columns")]
+    public class RadGridView : DataGrid
+    {
+        static RadGridView()
+        {
+            // The delete command (also the Delete key) asks the grid's owner through Deleting;
+            // the handlers remove the rows themselves.
+            CommandManager.RegisterClassCommandBinding(typeof(RadGridView), new CommandBinding(DeleteCommand,
+                (sender, e) => ((RadGridView)sender).RaiseDeleting(e.Parameter),
+                (sender, e) => e.CanExecute = e.Parameter != null || ((RadGridView)sender).SelectedItems.Count > 0));
+        }
+
+        public RadGridView()
+        {
+            AutoGenerateColumns = false;
+            IsReadOnly = true;
+            Items = new DataItemCollection(this);
+            Columns.CollectionChanged += (sender, e) =>
+            {
+                base.Columns.Clear();
+                foreach (var column in Columns)
+                    base.Columns.Add(column);
+            };
+            FilterDescriptors.CollectionChanged += (sender, e) =>
+                base.Items.Filter = FilterDescriptors.Count == 0 ? null : new Predicate<object>(PassesFilters);
+        }
+
+        public new GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
+
+        public new DataItemCollection Items { get; }
+
+        public ObservableCollection<SortDescriptorBase> SortDescriptors { get; } = new ObservableCollection<SortDescriptorBase>();
+
+        public ObservableCollection<FilterDescriptor> FilterDescriptors { get; } = new ObservableCollection<FilterDescriptor>();
+
+        public new GridViewCell CurrentCell => base.CurrentCell.Column?.GetCellContent(base.CurrentCell.Item) as GridViewCell;
+
+        public event EventHandler<GridViewRowEditEndedEventArgs> RowEditEnded;
+        public event EventHandler<GridViewDeletingEventArgs> Deleting;
+        public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
+        public event EventHandler<CellEventArgs> CellLoaded;
+        public new event EventHandler<GridViewCurrentCellChangedEventArgs> CurrentCellChanged;
+        public new event EventHandler<GridViewSelectedCellsChangedEventArgs> SelectedCellsChanged;
+        public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+        public event EventHandler<GridViewSortedEventArgs> Sorted;
+
+        public void Rebind() => base.Items.Refresh();
+
+        internal void RaiseCellLoaded(GridViewCell cell) => CellLoaded?.Invoke(this, new CellEventArgs { Cell = cell });
+
+        private void RaiseDeleting(object item)
+        {
+            var items = item != null ? new[] { item } : SelectedItems.Cast<object>().ToArray();
+            Deleting?.Invoke(this, new GridViewDeletingEventArgs(items));
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            CurrentCellChanged?.Invoke(this, new GridViewCurrentCellChangedEventArgs());
+        }
+
+        protected override void OnSelectedCellsChanged(SelectedCellsChangedEventArgs e)
+        {
+            base.OnSelectedCellsChanged(e);
+            SelectedCellsChanged?.Invoke(this, new GridViewSelectedCellsChangedEventArgs());
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            SelectionChanged?.Invoke(this, new SelectionChangeEventArgs());
+        }
+
+        protected override void OnSorting(DataGridSortingEventArgs eventArgs)
+        {
+            base.OnSorting(eventArgs);
+            Sorted?.Invoke(this, new GridViewSortedEventArgs());
+        }
+
+        /// <summary>
+        /// Every descriptor compares the item's property named by Member: IsEqualTo with Value,
+        /// IsContainedIn against the values listed in Value.
+        /// </summary>
+        private bool PassesFilters(object item)
+        {
+            return FilterDescriptors.All(descriptor =>
+            {
+                var value = item.GetType().GetProperty(descriptor.Member)?.GetValue(item, null);
+                return descriptor.Operator == FilterOperator.IsContainedIn
+                    ? ((IEnumerable)descriptor.Value).Cast<object>().Contains(value)
+                    : Equals(value, descriptor.Value);
+            });
+        }
+    }
+
+    public static class ParentOfTypeExtensions
+    {
+        /// <summary>The nearest element of type T above the given one in the visual tree, or null.</summary>
+        public static T ParentOfType<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (var parent = VisualTreeHelper.GetParent(element); parent != null; parent = VisualTreeHelper.GetParent(parent))
+                if (parent is T found)
+                    return found;
+            return null;
+        }
+    }
+
+    public class GridViewRowEditEndedEventArgs : EventArgs
+    {
+        public object NewData { get; set; }
+    }
+
+    public class GridViewDeletingEventArgs : CancelEventArgs
+    {
+        public GridViewDeletingEventArgs(IEnumerable<object> items)
+        {
+            Items = items;
+        }
+
+        public IEnumerable<object> Items { get; }
+    }
+
+    public class GridViewCellValidatingEventArgs : EventArgs
+    {
+        public GridViewCell Cell { get; set; }
+        public DataGridRow Row { get; set; }
+        public object OldValue { get; set; }
+        public object NewValue { get; set; }
+        public bool IsValid { get; set; } = true;
+        public string ErrorMessage { get; set; }
+    }
+
+    public class GridViewCurrentCellChangedEventArgs : EventArgs { }
+    public class GridViewSelectedCellsChangedEventArgs : EventArgs { }
+    public class GridViewSortedEventArgs : EventArgs { }
+    public class SelectionChangeEventArgs : EventArgs { }
 }
 
 namespace Telerik.Windows.Controls.GridView
 {
-    public class GridViewCell : ContentControl
+    /// <summary>The content of one grid cell; it knows its column and can be made current.</summary>
+    public class GridViewCell : Label
     {
+        public GridViewCell()
+        {
+            Padding = new Thickness(0);
+        }
+
+        public GridViewColumn Column { get; set; }
+
         public object Value { get; set; }
+
+        public bool IsInEditMode => this.ParentOfType<DataGridCell>()?.IsEditing == true;
+
+        private DataGrid Grid => this.ParentOfType<DataGrid>();
+
+        public bool IsCurrent
+        {
+            get { return Grid?.CurrentCell == new DataGridCellInfo(DataContext, Column); }
+            set
+            {
+                if (value)
+                    Grid.CurrentCell = new DataGridCellInfo(DataContext, Column);
+            }
+        }
+
+        public bool IsSelected
+        {
+            get { return Grid?.SelectedItems.Contains(DataContext) == true; }
+            set
+            {
+                if (value)
+                    Grid.SelectedItem = DataContext;
+            }
+        }
+    }
+
+    public class CellEventArgs : EventArgs
+    {
+        public GridViewCell Cell { get; set; }
     }
 }

@@ -23,7 +23,7 @@ namespace VALRELIO.Commands
             // later day to copy to.
             return MainWindow.OfferingGridView != null
                 && MainWindow.OfferingGridView.SelectedItem != null
-                && ((Offering)(MainWindow.OfferingGridView.SelectedItem)).Day != Day.Friday;
+                && ((Offering)(MainWindow.OfferingGridView.SelectedItem)).Day != Day.FRIDAY;
         }
 
         public override void Execute(object parameter)

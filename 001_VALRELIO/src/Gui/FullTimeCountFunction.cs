@@ -29,7 +29,7 @@ namespace VALRELIO.Gui
 			{
 				this.AggregationExpression =
 					items =>
-						items.Where(student => student.Participations.Any(participation => participation.Offering.Day == ((int?)Day) && participation.Offering.FullDay)).Sum(student => 1);
+						items.Where(student => student.Participations.Any(participation => participation.Offering.Day == Day && participation.Offering.FullDay)).Sum(student => 1);
 			}
 		}
 	}

@@ -26,6 +26,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.RibbonView;
 using Telerik.Windows.Data;
+using Configuration = VALRELIO.Common.Configuration;
 
 namespace VALRELIO.Gui {
     /// <summary>
@@ -758,7 +759,7 @@ namespace VALRELIO.Gui {
 
         private void StudentGridPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner, string.Format("Kinder - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner, string.Format("Kinder - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void StudentGridPrintWithHeadingButton_Click(object sender, RoutedEventArgs e) {
@@ -774,19 +775,19 @@ namespace VALRELIO.Gui {
             string heading = result.First();
             string text = result.Last();
 
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner, heading, text, true), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner, heading, text, true), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void TeacherGridPrintButton_Click(object sender, RoutedEventArgs e) {
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, TeacherGridView, LicenceInformation.LicenceOwner, string.Format("Lehrkräfte - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, TeacherGridView, LicenceInformation.LicenceOwner, string.Format("Lehrkräfte - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void SchoolClassGridPrintButton_Click(object sender, RoutedEventArgs e) {
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, SchoolClassGridView, LicenceInformation.LicenceOwner, string.Format("Klassen - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, SchoolClassGridView, LicenceInformation.LicenceOwner, string.Format("Klassen - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingGridPrintButton_Click(object sender, RoutedEventArgs e) {
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, OfferingGridView, LicenceInformation.LicenceOwner, string.Format("Angebote - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new GridViewPrinter(Configuration, OfferingGridView, LicenceInformation.LicenceOwner, string.Format("Angebote - {0}", LicenceInformation.LicenceOwner), null, true), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingDetailGridPrintButton_Click(object sender, RoutedEventArgs e) {
@@ -796,7 +797,7 @@ namespace VALRELIO.Gui {
                 offerings.Add((Offering)o);
             }
 
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, offerings, LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, offerings, LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         /// <summary>
@@ -813,40 +814,40 @@ namespace VALRELIO.Gui {
 
         private void RouteCardPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new RouteCardPrinter(Configuration, GetVisibleStudents(), Offerings, LicenceInformation.LicenceOwner), Orientation.Landscape).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new RouteCardPrinter(Configuration, GetVisibleStudents(), Offerings, LicenceInformation.LicenceOwner), Orientation.LANDSCAPE).ShowDialog();
         }
 
         private void ClassListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new ClassListPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new ClassListPrinter(Configuration, StudentGridView, LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings, LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings, LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingLunchListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LUNCH), LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LUNCH), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
         private void OfferingAGListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.AG), LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.AG), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
         private void OfferingGroupUntlListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.GROUPUNTIL13), LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.GROUP_UNTIL_13), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingLearntimeListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LEARNTIME), LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LEARN_TIME), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void OfferingLearntimeList2PrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingList2Printer(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LEARNTIME), LicenceInformation.LicenceOwner), Orientation.Portrait).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingList2Printer(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.LEARN_TIME), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void LetterToParentsPrintButton_Click(object sender, RoutedEventArgs e) {
@@ -857,25 +858,25 @@ namespace VALRELIO.Gui {
                 dataSource.Add(item);
             }
 
-            new VALRELIO.DialogWindows.PrintPreviewWindow(new LetterToParentsPrinter(Configuration, dataSource, LicenceInformation.LicenceOwner), Orientation.Landscape).ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new LetterToParentsPrinter(Configuration, dataSource, LicenceInformation.LicenceOwner), Orientation.LANDSCAPE).ShowDialog();
         }
 
         private void PrintFullTimeOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FullTimeOverviewPrinter(Configuration, LearntimeTable, AgGroupTable, LunchTable, GroupTable, Report, LicenceInformation.LicenceOwner), Orientation.Portrait);
+            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FullTimeOverviewPrinter(Configuration, LearntimeTable, AgGroupTable, LunchTable, GroupTable, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
             previewWindow.ShowDialog();
         }
 
         private void PrintFulltimeStudentCountOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FulltimeStudentCountPrinter(Configuration, FulltimeStudentCountGridView, Report, LicenceInformation.LicenceOwner), Orientation.Portrait);
+            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FulltimeStudentCountPrinter(Configuration, FulltimeStudentCountGridView, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
             previewWindow.ShowDialog();
 
         }
 
         private void PrintOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.Portrait);
+            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
             previewWindow.ShowDialog();
         }
 
@@ -934,8 +935,8 @@ namespace VALRELIO.Gui {
                     Member = "Id",
                     Operator = FilterOperator.IsContainedIn,
                     Value = Students.Where(
-                        (s) => s.Participations.Any((p) => p.Offering.Day == Day.MONDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) && s.Participations.Any((p) => p.Offering.Day == Day.TUESDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13)
-                         && s.Participations.Any((p) => p.Offering.Day == Day.WEDNESDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) && s.Participations.Any((p) => p.Offering.Day == Day.THURSDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) && s.Participations.Any((p) => p.Offering.Day == Day.FRIDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13)).Select((s) => s.Id)
+                        (s) => s.Participations.Any((p) => p.Offering.Day == Day.MONDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) && s.Participations.Any((p) => p.Offering.Day == Day.TUESDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13)
+                         && s.Participations.Any((p) => p.Offering.Day == Day.WEDNESDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) && s.Participations.Any((p) => p.Offering.Day == Day.THURSDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) && s.Participations.Any((p) => p.Offering.Day == Day.FRIDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13)).Select((s) => s.Id)
                 }
             );
 
@@ -952,8 +953,8 @@ namespace VALRELIO.Gui {
                     Member = "Id",
                     Operator = FilterOperator.IsContainedIn,
                     Value = Students.Where(
-                        (s) => s.Participations.Any((p) => p.Offering.Day == Day.MONDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) || s.Participations.Any((p) => p.Offering.Day == Day.TUESDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13)
-                            || s.Participations.Any((p) => p.Offering.Day == Day.WEDNESDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) || s.Participations.Any((p) => p.Offering.Day == Day.THURSDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13) || s.Participations.Any((p) => p.Offering.Day == Day.FRIDAY && p.Offering.OfferingType == OfferingType.GROUPUNTIL13)
+                        (s) => s.Participations.Any((p) => p.Offering.Day == Day.MONDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) || s.Participations.Any((p) => p.Offering.Day == Day.TUESDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13)
+                            || s.Participations.Any((p) => p.Offering.Day == Day.WEDNESDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) || s.Participations.Any((p) => p.Offering.Day == Day.THURSDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13) || s.Participations.Any((p) => p.Offering.Day == Day.FRIDAY && p.Offering.OfferingType == OfferingType.GROUP_UNTIL_13)
                         ).Select((s) => s.Id)
                 }
             );
