@@ -9,8 +9,8 @@ namespace VALRELIO.Import
     /// <summary>
     /// Shared import: each importer turns its format into a table whose first row is the header;
     /// this class finds the columns by the names that Student displays (case-insensitive) and
-    /// turns every non-blank row into a pupil. A file that can't be read, or lacks Vorname,
-    /// Nachname or Klasse, gives null.
+    /// turns every row that holds a Vorname, Nachname and Klasse into a pupil; other rows are
+    /// passed over. A file that can't be read, or lacks Vorname, Nachname or Klasse, gives null.
     /// </summary>
     public abstract class AbstractImporter : IImporter
     {
@@ -43,7 +43,7 @@ namespace VALRELIO.Import
             for (int row = 1; row < table.Count; row++)
             {
                 string[] cells = table[row];
-                if (!cells.All(string.IsNullOrWhiteSpace))
+                if (new[] { firstName, lastName, schoolClass }.All(index => Cell(cells, index) != ""))
                 {
                     string className = Cell(cells, schoolClass);
                     if (!result.ImportedSchoolClassNames.Any(sc => sc.Name == className))

@@ -7,7 +7,8 @@ namespace VALRELIO.Import
 {
     /// <summary>
     /// An xml file with one element per pupil, the columns as its attributes or as child elements
-    /// holding text. Every element that carries one of the columns counts as a pupil.
+    /// holding text. Every element that carries one of the columns counts as a pupil; of names that
+    /// repeat within one element, the first value counts.
     /// </summary>
     public class SibankImporter : AbstractImporter
     {
@@ -25,7 +26,8 @@ namespace VALRELIO.Import
         {
             return element.Attributes().Select(attribute => new KeyValuePair<string, string>(attribute.Name.LocalName, attribute.Value))
                 .Concat(element.Elements().Where(child => !child.HasElements).Select(child => new KeyValuePair<string, string>(child.Name.LocalName, child.Value)))
-                .ToDictionary(field => field.Key, field => field.Value, StringComparer.OrdinalIgnoreCase);
+                .GroupBy(field => field.Key, StringComparer.OrdinalIgnoreCase)
+                .ToDictionary(fields => fields.Key, fields => fields.First().Value, StringComparer.OrdinalIgnoreCase);
         }
     }
 }

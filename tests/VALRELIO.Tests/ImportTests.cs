@@ -11,12 +11,13 @@ namespace VALRELIO.Tests
 {
     public class ImportTests : IDisposable
     {
-        // Header in another order and case than Student displays it; a blank row between pupils.
+        // Header in another order and case than Student displays it; a blank row and a row without a class between pupils.
         private static readonly string[][] Rows =
         {
             new[] { "Nachname", "VORNAME", "klasse", "Zusatz" },
             new[] { "Müller", "Jörg", "1a", "Allergie" },
             new[] { "", " ", "", "" },
+            new[] { "Ohne", "Klasse", " ", "Zusatz" },
             new[] { "Weiß", "Anna", "2b", "" },
         };
 
@@ -50,6 +51,8 @@ namespace VALRELIO.Tests
             XElement pupils = new XElement("Schueler", Rows.Skip(1).Select(row => new XElement("Kind",
                 new XAttribute(header[0], row[0]), new XAttribute(header[1], row[1]), new XElement(header[2], row[2]), new XElement(header[3], row[3]))));
             AssertImported(new SibankImporter(), Write("a.xml", pupils.ToString()));
+            XElement attributesOnly = new XElement("Liste", Rows.Skip(1).Select(row => new XElement("Schueler", header.Select((name, index) => new XAttribute(name, row[index])))));
+            AssertImported(new SibankImporter(), Write("b.xml", attributesOnly.ToString()));
         }
 
         [Fact]
