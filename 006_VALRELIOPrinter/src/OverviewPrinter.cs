@@ -11,7 +11,7 @@ namespace VALRELIO.Printer
 
     /// <summary>
     /// Builds the weekly overview table. Only offerings flagged FullDay appear. Rows are grouped by
-    /// type in a fixed order: groups, lunch, study time, then clubs.
+    /// type in a fixed order: groups (only when ShowGroupUntil13 is set), lunch, study time, then clubs.
     /// </summary>
     public class OverviewPrinter : AbstractPrinter
     {
@@ -121,8 +121,9 @@ namespace VALRELIO.Printer
             FONT_CELLS.Color = Colors.Black;
             // Group offerings take two rows per acronym. The top row holds the teacher and the
             // bottom row holds the child count. The thick bottom border on the second row
-            // separates one acronym from the next.
-            foreach (var distinctAcronym in this.offerings.Where(o => o.OfferingType == OfferingType.GROUP_UNTIL_13 && o.FullDay).Select(o => o.Acronym).Distinct())
+            // separates one acronym from the next. The block is left out unless "Betreuung bis
+            // 13 Uhr zeigen" is set.
+            foreach (var distinctAcronym in this.offerings.Where(o => this.showGroupUntil13 && o.OfferingType == OfferingType.GROUP_UNTIL_13 && o.FullDay).Select(o => o.Acronym).Distinct())
             {
                 var row1 = table.AddRow();
                 var row2 = table.AddRow();

@@ -876,7 +876,7 @@ namespace VALRELIO.Gui {
 
         private void PrintOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
+            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.LANDSCAPE);
             previewWindow.ShowDialog();
         }
 
