@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
@@ -8,8 +9,8 @@ namespace VALRELIO.Gui
     public static class UpdateChecker
     {
         /// <summary>
-        /// Reads major, minor and build from the remote XML file. Shows a dialog only when the
-        /// concatenated remote version is numerically greater than the local one.
+        /// Reads major, minor and build from the remote XML file at the setting update.url. Shows a
+        /// dialog only when the concatenated remote version is numerically greater than the local one.
         /// </summary>
         public static void CheckForUpdate()
         {
@@ -24,7 +25,7 @@ namespace VALRELIO.Gui
 
             try
             {
-                var doc = XDocument.Load(WebRequest.Create("https://www.schoolplanner.example/valrelio_update.xml").GetResponse().GetResponseStream());
+                var doc = XDocument.Load(WebRequest.Create(ConfigurationManager.AppSettings["update.url"]).GetResponse().GetResponseStream());
 
                 // Single() requires exactly one root element; anything else throws and is
                 // swallowed.
