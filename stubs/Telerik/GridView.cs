@@ -1,8 +1,8 @@
 // Stand-in for Telerik UI for WPF's grid (the product is not served): only the members this
-// project calls, written from its callers. The grid is a read-only WPF DataGrid that shows its
-// ItemsSource through its own columns; Items holds the rows that pass FilterDescriptors. Inline
-// editing (so RowEditEnded and CellValidating never come), applying SortDescriptors and showing
-// aggregates are not rebuilt.
+// project calls, written from its callers. The grid is a WPF DataGrid that shows its ItemsSource
+// through its own columns, sorted by SortDescriptors; Items holds the rows that pass
+// FilterDescriptors. Bound columns are edited in place: CellValidating may refuse a cell's new
+// value, and RowEditEnded reports a committed row. Showing aggregates is not rebuilt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -21,11 +22,16 @@ namespace Telerik.Windows.Controls
 {
     /// <summary>
     /// A column whose UniqueName is the property path of its value; without a Binding of its own it
-    /// shows that path. Each cell's content sits in a GridViewCell.
+    /// shows that path. Each cell's content sits in a GridViewCell. Only bound columns are edited.
     /// </summary>
     public class GridViewColumn : DataGridTextColumn
     {
         private string uniqueName;
+
+        public GridViewColumn()
+        {
+            IsReadOnly = !(this is GridViewBoundColumnBase);
+        }
 
         public string UniqueName
         {
@@ -56,10 +62,87 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class GridViewBoundColumnBase : GridViewColumn { }
+    /// <summary>
+    /// A column whose cells are edited in place: the editor's value is bound to the UniqueName
+    /// property and written back only when the grid's CellValidating lets it pass.
+    /// </summary>
+    public class GridViewBoundColumnBase : GridViewColumn
+    {
+        protected virtual DependencyProperty EditorValueProperty => TextBox.TextProperty;
+
+        protected virtual FrameworkElement CreateEditor(object dataItem) => new TextBox();
+
+        protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
+        {
+            var editor = CreateEditor(dataItem);
+            editor.SetBinding(EditorValueProperty, new Binding(UniqueName) { UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
+            return editor;
+        }
+
+        protected override object PrepareCellForEdit(FrameworkElement editingElement, RoutedEventArgs editingEventArgs)
+        {
+            editingElement.Focus();
+            return base.PrepareCellForEdit(editingElement, editingEventArgs);
+        }
+
+        /// <summary>A refused value is shown to the user with its ErrorMessage, and the old value stays.</summary>
+        protected override bool CommitCellEdit(FrameworkElement editingElement)
+        {
+            var item = editingElement.DataContext;
+            var args = new GridViewCellValidatingEventArgs
+            {
+                Cell = new GridViewCell { Column = this, DataContext = item },
+                Row = DataGridRow.GetRowContainingElement(editingElement),
+                OldValue = item.GetType().GetProperty(UniqueName).GetValue(item, null),
+                NewValue = editingElement.GetValue(EditorValueProperty),
+            };
+            (DataGridOwner as RadGridView)?.RaiseCellValidating(args);
+            if (!args.IsValid)
+            {
+                MessageBox.Show(args.ErrorMessage);
+                return true;
+            }
+            editingElement.GetBindingExpression(EditorValueProperty).UpdateSource();
+            return !Validation.GetHasError(editingElement);
+        }
+    }
+
     public class GridViewDataColumn : GridViewBoundColumnBase { }
-    public class GridViewComboBoxColumn : GridViewBoundColumnBase { }
-    public class GridViewCheckBoxColumn : GridViewBoundColumnBase { }
+
+    /// <summary>Edited by choosing one of the values of the property's enum, each shown through the column's Binding converter.</summary>
+    public class GridViewComboBoxColumn : GridViewBoundColumnBase
+    {
+        protected override DependencyProperty EditorValueProperty => Selector.SelectedItemProperty;
+
+        protected override FrameworkElement CreateEditor(object dataItem)
+        {
+            var binding = (Binding)Binding;
+            var text = new FrameworkElementFactory(typeof(TextBlock));
+            text.SetBinding(TextBlock.TextProperty, new Binding { Converter = binding.Converter, ConverterParameter = binding.ConverterParameter });
+            return new ComboBox
+            {
+                ItemsSource = Enum.GetValues(dataItem.GetType().GetProperty(UniqueName).PropertyType),
+                ItemTemplate = new DataTemplate { VisualTree = text },
+            };
+        }
+    }
+
+    /// <summary>Shows its value as a check box, which can be changed in edit mode.</summary>
+    public class GridViewCheckBoxColumn : GridViewBoundColumnBase
+    {
+        protected override DependencyProperty EditorValueProperty => ToggleButton.IsCheckedProperty;
+
+        protected override FrameworkElement CreateEditor(object dataItem) => new CheckBox();
+
+        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
+        {
+            var gridViewCell = (GridViewCell)base.GenerateElement(cell, dataItem);
+            var checkBox = new CheckBox { IsHitTestVisible = false, Focusable = false };
+            checkBox.SetBinding(ToggleButton.IsCheckedProperty, new Binding(UniqueName) { Mode = BindingMode.OneWay });
+            gridViewCell.Content = checkBox;
+            return gridViewCell;
+        }
+    }
 
     public class GridViewColumnCollection : ObservableCollection<GridViewColumn>
     {
@@ -104,7 +187,7 @@ namespace Telerik.Windows.Controls
         public RadGridView()
         {
             AutoGenerateColumns = false;
-            IsReadOnly = true;
+            CanUserAddRows = false;
             Items = new DataItemCollection(this);
             Columns.CollectionChanged += (sender, e) =>
             {
@@ -114,6 +197,7 @@ namespace Telerik.Windows.Controls
             };
             FilterDescriptors.CollectionChanged += (sender, e) =>
                 base.Items.Filter = FilterDescriptors.Count == 0 ? null : new Predicate<object>(PassesFilters);
+            SortDescriptors.CollectionChanged += (sender, e) => ApplySortDescriptors();
         }
 
         public new GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
@@ -135,9 +219,41 @@ namespace Telerik.Windows.Controls
         public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
         public event EventHandler<GridViewSortedEventArgs> Sorted;
 
-        public void Rebind() => base.Items.Refresh();
+        /// <summary>Shows the source anew; a pending edit is dropped, since the view can't refresh during one.</summary>
+        public void Rebind()
+        {
+            CancelEdit();
+            base.Items.Refresh();
+        }
 
         internal void RaiseCellLoaded(GridViewCell cell) => CellLoaded?.Invoke(this, new CellEventArgs { Cell = cell });
+
+        internal void RaiseCellValidating(GridViewCellValidatingEventArgs e) => CellValidating?.Invoke(this, e);
+
+        /// <summary>
+        /// Sorts the rows by each descriptor in the order added: a SortDescriptor by its Member, a
+        /// ColumnSortDescriptor by its column's UniqueName.
+        /// </summary>
+        private void ApplySortDescriptors()
+        {
+            base.Items.SortDescriptions.Clear();
+            foreach (var descriptor in SortDescriptors)
+                base.Items.SortDescriptions.Add(new SortDescription((descriptor as SortDescriptor)?.Member ?? ((ColumnSortDescriptor)descriptor).Column.UniqueName, descriptor.SortDirection));
+        }
+
+        // The DataGrid drops its sorting when it gets another ItemsSource.
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            base.OnItemsSourceChanged(oldValue, newValue);
+            ApplySortDescriptors();
+        }
+
+        protected override void OnRowEditEnding(DataGridRowEditEndingEventArgs e)
+        {
+            base.OnRowEditEnding(e);
+            if (!e.Cancel && e.EditAction == DataGridEditAction.Commit)
+                RowEditEnded?.Invoke(this, new GridViewRowEditEndedEventArgs { NewData = e.Row.Item });
+        }
 
         private void RaiseDeleting(object item)
         {

@@ -349,10 +349,9 @@ namespace VALRELIO.Gui {
         private void OfferingGridView_CellValidating(object sender, GridViewCellValidatingEventArgs e) {
             if (e.Cell.Column.UniqueName == "Day") {
                 Offering offering = (e.Row.Item as Offering);
-                // The count includes the edited row itself, which is already part of Offerings.
-                // Because of that, the threshold 2 allows exactly one other offering with the same
-                // acronym and day. Keeping the same day never fails.
-                if (Offerings.Count((Offering o) => o.Acronym == offering.Acronym && o.Day == (Day)e.NewValue) >= 2 && !Equals(e.NewValue, e.OldValue)) {
+                // The edited row still holds its old day here, so any offering with the same
+                // acronym on the new day is a duplicate. Keeping the same day never fails.
+                if (Offerings.Count((Offering o) => o.Acronym == offering.Acronym && o.Day == (Day)e.NewValue) >= 1 && !Equals(e.NewValue, e.OldValue)) {
                     e.IsValid = false;
                     e.ErrorMessage = "Es gibt bereits ein Angebot mit diesem Kürzel an diesem Tag";
                 }
