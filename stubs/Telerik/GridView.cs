@@ -2,11 +2,14 @@
 // project calls, written from its callers. The grid is a WPF DataGrid that shows its ItemsSource
 // through its own columns, sorted by SortDescriptors; Items holds the rows that pass
 // FilterDescriptors. Bound columns are edited in place: CellValidating may refuse a cell's new
-// value, and RowEditEnded reports a committed row. Showing aggregates is not rebuilt.
+// value, and RowEditEnded reports a committed row. With ShowColumnFooters set, a column's
+// AggregateFunctions are evaluated over the rows shown, and their results are written under the
+// header text (the stand-in has no footer row).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -53,6 +56,26 @@ namespace Telerik.Windows.Controls
         public TextAlignment HeaderTextAlignment { get; set; }
 
         public Collection<AggregateFunction> AggregateFunctions { get; } = new Collection<AggregateFunction>();
+
+        private static readonly DependencyProperty AggregateResultsProperty =
+            DependencyProperty.Register("AggregateResults", typeof(string), typeof(GridViewColumn));
+
+        /// <summary>Writes each aggregate function's result over the rows under the header text; the Header itself stays.</summary>
+        internal void ShowAggregateResults(IEnumerable rows)
+        {
+            if (HeaderTemplate == null)
+            {
+                var panel = new FrameworkElementFactory(typeof(StackPanel));
+                var header = new FrameworkElementFactory(typeof(TextBlock));
+                header.SetBinding(TextBlock.TextProperty, new Binding());
+                var results = new FrameworkElementFactory(typeof(TextBlock));
+                results.SetBinding(TextBlock.TextProperty, new Binding { Source = this, Path = new PropertyPath(AggregateResultsProperty) });
+                panel.AppendChild(header);
+                panel.AppendChild(results);
+                HeaderTemplate = new DataTemplate { VisualTree = panel };
+            }
+            SetValue(AggregateResultsProperty, string.Join(Environment.NewLine, AggregateFunctions.Select(function => function.Evaluate(rows))));
+        }
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
@@ -194,6 +217,7 @@ namespace Telerik.Windows.Controls
                 base.Columns.Clear();
                 foreach (var column in Columns)
                     base.Columns.Add(column);
+                ShowAggregateResults();
             };
             FilterDescriptors.CollectionChanged += (sender, e) =>
                 base.Items.Filter = FilterDescriptors.Count == 0 ? null : new Predicate<object>(PassesFilters);
@@ -207,6 +231,8 @@ namespace Telerik.Windows.Controls
         public ObservableCollection<SortDescriptorBase> SortDescriptors { get; } = new ObservableCollection<SortDescriptorBase>();
 
         public ObservableCollection<FilterDescriptor> FilterDescriptors { get; } = new ObservableCollection<FilterDescriptor>();
+
+        public bool ShowColumnFooters { get; set; }
 
         public new GridViewCell CurrentCell => base.CurrentCell.Column?.GetCellContent(base.CurrentCell.Item) as GridViewCell;
 
@@ -224,6 +250,29 @@ namespace Telerik.Windows.Controls
         {
             CancelEdit();
             base.Items.Refresh();
+        }
+
+        /// <summary>
+        /// Evaluates the aggregate functions over the rows shown, after the filters, whenever rows
+        /// are added, removed, reloaded or filtered, and once the grid is read from its XAML.
+        /// </summary>
+        private void ShowAggregateResults()
+        {
+            if (ShowColumnFooters)
+                foreach (var column in Columns.Where(column => column.AggregateFunctions.Count > 0))
+                    column.ShowAggregateResults(base.Items);
+        }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            ShowAggregateResults();
+        }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            ShowAggregateResults();
         }
 
         internal void RaiseCellLoaded(GridViewCell cell) => CellLoaded?.Invoke(this, new CellEventArgs { Cell = cell });
