@@ -70,10 +70,11 @@ namespace Telerik.Windows.Controls
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            var categories = Series.SelectMany(series => series.DataPoints).Select(point => point.Category).Distinct().ToList();
+            var points = Series.SelectMany(series => series.DataPoints).ToList();
+            var categories = points.Select(point => point.Category).Distinct().ToList();
             if (categories.Count == 0 || ActualWidth <= 0)
                 return;
-            var largest = Series.SelectMany(series => series.DataPoints).Max(point => point.Value ?? 0);
+            var largest = points.Max(point => point.Value ?? 0);
             var baseline = ActualHeight - LabelHeight;
             var plotHeight = Math.Max(baseline - LabelHeight, 0);
             var slotWidth = ActualWidth / categories.Count;

@@ -217,7 +217,6 @@ namespace Telerik.Windows.Controls
                 base.Columns.Clear();
                 foreach (var column in Columns)
                     base.Columns.Add(column);
-                ShowAggregateResults();
             };
             FilterDescriptors.CollectionChanged += (sender, e) =>
                 base.Items.Filter = FilterDescriptors.Count == 0 ? null : new Predicate<object>(PassesFilters);
