@@ -17,20 +17,12 @@ namespace VALRELIO.Gui
 
 		public FullTimeCountFunction() : base()
 		{
-			// Day is still null inside the constructor, since initializers run afterwards, so this
-			// branch is always taken.
-			if(Day == null)
-			{
-				this.AggregationExpression =
-					items =>
-						items.Where(student => student.Participations.Any(participation => participation.Offering.FullDay)).Sum(student => 1);
-			}
-			else
-			{
-				this.AggregationExpression =
-					items =>
-						items.Where(student => student.Participations.Any(participation => participation.Offering.Day == Day && participation.Offering.FullDay)).Sum(student => 1);
-			}
+			// Day is read when the expression runs, not here: initializers set it only after the
+			// constructor.
+			this.AggregationExpression =
+				items => Day == null
+					? items.Where(student => student.Participations.Any(participation => participation.Offering.FullDay)).Sum(student => 1)
+					: items.Where(student => student.Participations.Any(participation => participation.Offering.Day == Day && participation.Offering.FullDay)).Sum(student => 1);
 		}
 	}
 }
