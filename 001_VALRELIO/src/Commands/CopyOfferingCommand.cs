@@ -33,7 +33,7 @@ namespace VALRELIO.Commands
             OfferingDetailWindow window;
 
             // Each pass copies whichever row is selected now; Continue moves the selection one row
-            // down and copies that row next.
+            // down and copies that row next, unless it is a Friday offering, as CanExecute says.
             do
             {
                 offering = MainWindow.OfferingGridView.SelectedItem as Offering;
@@ -56,10 +56,15 @@ namespace VALRELIO.Commands
                 if (window.Continue)
                 {
                     index++;
+                    // Continue on the last row ends the walk.
+                    if (index >= MainWindow.OfferingGridView.Items.Count)
+                    {
+                        break;
+                    }
                     MainWindow.OfferingGridView.SelectedItem = MainWindow.OfferingGridView.Items[index];
                 }
             }
-            while (window.Continue);
+            while (window.Continue && CanExecute());
         }
     }
 }

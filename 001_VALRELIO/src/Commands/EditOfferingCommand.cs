@@ -41,6 +41,11 @@ namespace VALRELIO.Commands
                 if (window.Continue)
                 {
                     index++;
+                    // Continue on the last row ends the walk.
+                    if (index >= MainWindow.OfferingGridView.Items.Count)
+                    {
+                        break;
+                    }
                     MainWindow.OfferingGridView.SelectedItem = MainWindow.OfferingGridView.Items[index];
                 }
             }

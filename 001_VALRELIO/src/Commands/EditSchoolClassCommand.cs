@@ -39,6 +39,11 @@ namespace VALRELIO.Commands
                 if (window.Continue)
                 {
                     index++;
+                    // Continue on the last row ends the walk.
+                    if (index >= MainWindow.SchoolClassGridView.Items.Count)
+                    {
+                        break;
+                    }
                     MainWindow.SchoolClassGridView.SelectedItem = MainWindow.SchoolClassGridView.Items[index];
                 }
             }

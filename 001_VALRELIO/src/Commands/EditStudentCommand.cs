@@ -37,6 +37,11 @@ namespace VALRELIO.Commands
                 if (window.Continue)
                 {
                     index++;
+                    // Continue on the last row ends the walk.
+                    if (index >= MainWindow.StudentGridView.Items.Count)
+                    {
+                        break;
+                    }
                     MainWindow.StudentGridView.SelectedItem = MainWindow.StudentGridView.Items[index];
                 }
             }

@@ -37,6 +37,11 @@ namespace VALRELIO.Commands
                 if (window.Continue)
                 {
                     index++;
+                    // Continue on the last row ends the walk.
+                    if (index >= MainWindow.TeacherGridView.Items.Count)
+                    {
+                        break;
+                    }
                     MainWindow.TeacherGridView.SelectedItem = MainWindow.TeacherGridView.Items[index];
                 }
             }

@@ -255,6 +255,8 @@ namespace VALRELIO.Gui {
 
         private void TeacherGridView_Deleting(object sender, GridViewDeletingEventArgs e) {
 
+            // Cancelled at once, as Confirm may return before the answer: the callback deletes.
+            e.Cancel = true;
             RadWindow.Confirm(new DialogParameters { Header = Consts.APP_TITLE, Content = "Markierten Datensatz wirklich löschen?", Closed = delegate (object o, WindowClosedEventArgs args)
             {
                 if (args.DialogResult == false) {
@@ -283,6 +285,8 @@ namespace VALRELIO.Gui {
             bool deleteClass = false;
 
 
+            // Cancelled at once, as Confirm may return before the answer: the callback deletes.
+            e.Cancel = true;
             RadWindow.Confirm(new DialogParameters { Header = Consts.APP_TITLE, Content = "Markierten Datensatz wirklich löschen?", Closed = delegate (object o, WindowClosedEventArgs args)
             {
                 if (args.DialogResult == false) {
@@ -319,12 +323,14 @@ namespace VALRELIO.Gui {
                             foreach (Student student in Students.Where((Student s) => s.SchoolClassId == entity.Id).ToList()) {
                                 Students.Delete(student);
                             }
+                            SchoolClasses.Delete(entity);
 
                         }
                     });
                 }
 
-                if (deleteClass) {
+                // A class with pupils is deleted in the second dialog's callback, once it is answered.
+                if (deleteClass && count == 0) {
                     SchoolClasses.Delete(entity);
                 }
 
@@ -370,6 +376,8 @@ namespace VALRELIO.Gui {
         }
 
         private void OfferingGridView_Deleting(object sender, GridViewDeletingEventArgs e) {
+            // Cancelled at once, as Confirm may return before the answer: the callback deletes.
+            e.Cancel = true;
             RadWindow.Confirm(new DialogParameters { Header = Consts.APP_TITLE, Content = "Markierten Datensatz wirklich löschen?", Closed = delegate (object o, WindowClosedEventArgs args)
             {
                 if (args.DialogResult == false) {
@@ -386,6 +394,8 @@ namespace VALRELIO.Gui {
 
         private void StudentGridView_Deleting(object sender, GridViewDeletingEventArgs e) {
 
+            // Cancelled at once, as Confirm may return before the answer: the callback deletes.
+            e.Cancel = true;
             RadWindow.Confirm(new DialogParameters { Header = Consts.APP_TITLE, Content = "Markierten Datensatz wirklich löschen?", Closed = delegate (object o, WindowClosedEventArgs args)
             {
                 if (args.DialogResult == false) {
@@ -428,10 +438,12 @@ namespace VALRELIO.Gui {
         private void StudentGridView_CellLoaded(object sender, CellEventArgs args) {
 
             // The tint is applied only when both the stored cell container and its data item
-            // match. This keeps the orange marker from moving to a recycled container that now
-            // shows another student.
+            // match. The stored container, recycled for another student, gets its untinted look
+            // back, so the orange marker does not move with it.
             if (args.Cell != null && args.Cell.DataContext != null && args.Cell.DataContext == copyCellData && args.Cell == copyCell) {
                 args.Cell.Background = new SolidColorBrush(Colors.DarkOrange);
+            } else if (args.Cell != null && args.Cell == copyCell) {
+                args.Cell.Background = defaultBrush;
             }
 
             // Every loaded cell's foreground is reset to the system text colour. A pasted cell's
@@ -587,6 +599,8 @@ namespace VALRELIO.Gui {
                         if (student.OldParticipations == null) {
                             student.OldParticipations = new List<Participation>();
                         }
+                        // A later paste on the same day replaces what an earlier one saved.
+                        student.OldParticipations.RemoveAll((Participation p) => p.Offering.Day == selectedDay);
 
                         foreach (var p in participationsCurrentDay) {
                             var oldParticipation = new Participation();

@@ -83,8 +83,8 @@ namespace VALRELIO.Gui
 			Entity.AddInfo = OriginalEntity.AddInfo;
 			Entity.NeedsSpecialEducation = OriginalEntity.NeedsSpecialEducation;
 			Entity.SchoolClass = OriginalEntity.SchoolClass;
-			// These assign the same collection instances, not copies, so list edits reach
-			// OriginalEntity even when the dialog is cancelled.
+			// Student's day getters return new collections, so list edits reach OriginalEntity only
+			// through PasteBack, never when the dialog is cancelled.
 			OfferingsMonday = OriginalEntity.OfferingsMonday;
 			OfferingsTuesday = OriginalEntity.OfferingsTuesday;
 			OfferingsWednesday = OriginalEntity.OfferingsWednesday;

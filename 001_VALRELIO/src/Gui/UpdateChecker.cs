@@ -10,7 +10,7 @@ namespace VALRELIO.Gui
     {
         /// <summary>
         /// Reads major, minor and build from the remote XML file at the setting update.url. Shows a
-        /// dialog only when the concatenated remote version is numerically greater than the local one.
+        /// dialog only when the remote version is greater than the local one.
         /// </summary>
         public static void CheckForUpdate()
         {
@@ -65,11 +65,9 @@ namespace VALRELIO.Gui
             {
             }
             
-            // Versions are compared as digit strings joined without dots. For example, 1.2.10
-            // becomes 1210 and 1.3.0 becomes 130, so multi-digit parts can order differently from
-            // a part-by-part comparison.
-            long version = System.Convert.ToInt64(currentVersion.Replace(".", ""));
-            if (System.Convert.ToInt64(major + minor + build) > version )
+            // Versions are compared part by part, so 1.3.0 is newer than 1.2.10.
+            Version version = new Version(currentVersion);
+            if (new Version(major + "." + minor + "." + build) > version )
             {
                 var w = new MessageWindow(null, msg, System.Windows.MessageBoxButton.OK);
                 w.ShowDialog();
