@@ -45,10 +45,10 @@ namespace VALRELIO.Persistence
         {
             bool wasNew = (item.Id == 0);
 
-            BackupRepository.GetInstance().InsertOrUpdate<T>(item);
+            bool saved = BackupRepository.GetInstance().InsertOrUpdate<T>(item);
 
             // Existing entities are already in the collection, so only new ones are appended.
-            if (wasNew && insertAlsoInCollection)
+            if (saved && wasNew && insertAlsoInCollection)
             {
                 this.Add(item);
             }

@@ -21,6 +21,8 @@ namespace VALRELIO.Persistence
         private static BackupRepository instance;
         
         private BackupDatabaseContext Db { get; set; }     
+        // Set when the constructor fell back to the per-user connection, which Reconnect keeps.
+        private bool local;
         public static BackupRepository GetInstance()
         {
             if(instance == null) { instance = new BackupRepository(); }
@@ -44,7 +46,7 @@ namespace VALRELIO.Persistence
             }
             catch (Exception)
             {
-                
+                local = true;
                 Db = new BackupDatabaseContext(true);
             }
         }
@@ -67,6 +69,12 @@ namespace VALRELIO.Persistence
             }
             catch (Exception)
             {
+                // What the failed save would have added leaves the context again, or every later
+                // save would try it anew and fail as well.
+                foreach (var entry in Db.ChangeTracker.Entries().Where(e => e.State == EntityState.Added).ToList())
+                {
+                    entry.State = EntityState.Detached;
+                }
                 return false;
             }
         }
@@ -89,7 +97,7 @@ namespace VALRELIO.Persistence
         public void Reconnect()
         {
             Db.Dispose();
-            Db = new BackupDatabaseContext();
+            Db = local ? new BackupDatabaseContext(true) : new BackupDatabaseContext();
         }
     }
 }

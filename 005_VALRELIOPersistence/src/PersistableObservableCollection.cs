@@ -35,10 +35,10 @@ namespace VALRELIO.Persistence {
             // Must be read before saving, because saving assigns a nonzero id to new entities.
             bool wasNew = (item.Id == 0);
 
-            Repository.GetInstance().InsertOrUpdate<T>(item);
+            bool saved = Repository.GetInstance().InsertOrUpdate<T>(item);
 
             // Updated entities are already listed; appending them again would duplicate them.
-            if (wasNew && insertAlsoInCollection) {
+            if (saved && wasNew && insertAlsoInCollection) {
                 this.Add(item);
             }
         }

@@ -23,6 +23,8 @@ namespace VALRELIO.Persistence
         private static Repository instance;
         
         private DatabaseContext Db { get; set; }     
+        // Set when the constructor fell back to the per-user connection, which Reconnect keeps.
+        private bool local;
         public static Repository GetInstance()
         {
             if(instance == null) { instance = new Repository(); }
@@ -44,7 +46,7 @@ namespace VALRELIO.Persistence
             }
             catch (Exception)
             {
-                
+                local = true;
                 Db = new DatabaseContext(true);
             }
             // Migravimo problemų sprendimas
@@ -154,6 +156,12 @@ namespace VALRELIO.Persistence
             }
             catch (Exception)
             {
+                // What the failed save would have added leaves the context again, or every later
+                // save would try it anew and fail as well.
+                foreach (var entry in Db.ChangeTracker.Entries().Where(e => e.State == EntityState.Added).ToList())
+                {
+                    entry.State = EntityState.Detached;
+                }
                 return false;
             }
         }
@@ -179,7 +187,7 @@ namespace VALRELIO.Persistence
         public void Reconnect()
         {
             Db.Dispose();
-            Db = new DatabaseContext();
+            Db = local ? new DatabaseContext(true) : new DatabaseContext();
         }
     }
 }

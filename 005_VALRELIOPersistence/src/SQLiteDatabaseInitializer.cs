@@ -51,9 +51,9 @@ namespace VALRELIO.Persistence
                         using (SQLiteCommand com = new SQLiteCommand(String.Format("ALTER TABLE [Offerings] ADD COLUMN [FullDay] bit NOT NULL DEFAULT 0;"), con))
                             com.ExecuteNonQuery();
 
-                // Runs the backfill only while no lunch row is still marked not
-                // full-day.
-                using (SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM Offerings WHERE FullDay != 1 AND OfferingType=" + (int)OfferingType.LUNCH, con))
+                // Runs the backfill only while no lunch row is marked full-day yet, as right after
+                // the column was added.
+                using (SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM Offerings WHERE FullDay = 1 AND OfferingType=" + (int)OfferingType.LUNCH, con))
                     if ((long)cmd.ExecuteScalar() == 0)
                     {
                         using (SQLiteCommand com = new SQLiteCommand(String.Format("UPDATE [Offerings] SET [FullDay] = 1 WHERE [OfferingType] = " + (int)OfferingType.LUNCH
@@ -82,6 +82,7 @@ namespace VALRELIO.Persistence
                 {
                     com.ExecuteNonQuery();
                 }
+                con.Close();
             }
             catch (Exception)
             {
