@@ -370,14 +370,14 @@ namespace VALRELIO.Printer
         }
 
         /// <summary>
-        /// In landscape the usable width is taken from PageHeight minus the top and bottom margins,
-        /// as the page is rotated; for A4 that is 29.7 - 1.5 - 1.5 = 26.7 cm.
+        /// In landscape the usable width is taken from PageHeight, as the page is rotated, minus
+        /// the left and right margins; for A4 that is 29.7 - 1.5 - 1 = 27.2 cm.
         /// </summary>
         protected static double GetPageWidth(Document document)
         {
             if (document.DefaultPageSetup.Orientation == MigraDocCore.DocumentObjectModel.Orientation.Landscape)
-                return document.DefaultPageSetup.PageHeight - document.DefaultPageSetup.TopMargin -
-                       document.DefaultPageSetup.BottomMargin;
+                return document.DefaultPageSetup.PageHeight - document.DefaultPageSetup.LeftMargin -
+                       document.DefaultPageSetup.RightMargin;
             else
                 return document.DefaultPageSetup.PageWidth - document.DefaultPageSetup.LeftMargin -
                        document.DefaultPageSetup.RightMargin;

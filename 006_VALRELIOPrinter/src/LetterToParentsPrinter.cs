@@ -98,14 +98,14 @@ namespace VALRELIO.Printer
         }
 
         /// <summary>
-        /// The text must not be null, and the pupil must have a school class because its name is
-        /// read without a check.
+        /// The text must not be null. A pupil without a school class gets the class placeholder
+        /// removed.
         /// </summary>
         private string ReplacePlaceholder(string text, Student student)
         {
             return text.Replace(Consts.PLACEHOLDER_FIRSTNAME, student.FirstName)
                 .Replace(Consts.PLACEHOLDER_LASTNAME, student.LastName)
-                .Replace(Consts.PLACEHOLDER_SCHOOLCLASS, student.SchoolClass.Name);
+                .Replace(Consts.PLACEHOLDER_SCHOOLCLASS, student.SchoolClass?.Name);
         }
     }
 }
