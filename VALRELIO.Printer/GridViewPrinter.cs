@@ -46,10 +46,10 @@ namespace VALRELIO.Printer
             return GenerateDocument(rawTable, false, orientation);
         }
 
-        private Document GenerateDocument(RawTable rawTable, bool newPageForEveryTable, Orientation orientation)
+        private Document GenerateDocument(RawTable rawTable, bool firstTable, Orientation orientation)
         {
             var document = PrepareDocument(orientation);
-            AddCompleteTable(document, rawTable, fullWidth, newPageForEveryTable, subHeading);
+            AddCompleteTable(document, rawTable, fullWidth, firstTable, subHeading);
             return document;
         }
 

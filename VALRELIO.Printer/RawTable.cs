@@ -73,17 +73,17 @@ namespace VALRELIO.Printer
         public double GetWidthOfColumn(int columnIndex)
         {
             var column = Columns[columnIndex];
-            var r = Measure(column.Header, AbstractPrinter.FONT_HEADER_CELLS);
+            var headerWidth = Measure(column.Header, AbstractPrinter.FONT_HEADER_CELLS);
             var cells =
                 GetAllCellsInColumn(columnIndex)
                     .SelectMany(s => s.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     .ToArray();
             if (!cells.Any())
-                return r;
+                return headerWidth;
             // Cells are measured with FONT_CELLS and the header with FONT_HEADER_CELLS, but both
             // are measured bold.
             var max = cells.Max(s => Measure(s, AbstractPrinter.FONT_CELLS));
-            return max > r ? max : r;
+            return max > headerWidth ? max : headerWidth;
         }
 
         private double Measure(string str, Font font)

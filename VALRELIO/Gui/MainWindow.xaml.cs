@@ -651,18 +651,18 @@ namespace VALRELIO.Gui {
         /// Switches every tab except the students tab, as well as the ribbon. This is used to
         /// restrict the user to the student grid while copy mode is active.
         /// </summary>
-        private void EnableTabs(bool v) {
-            TeachersTab.IsEnabled = v;
-            ClassesTabs.IsEnabled = v;
-            OfferingsTab.IsEnabled = v;
-            Reports.IsEnabled = v;
-            AdministrationTab.IsEnabled = v;
-            AboutTab.IsEnabled = v;
+        private void EnableTabs(bool enabled) {
+            TeachersTab.IsEnabled = enabled;
+            ClassesTabs.IsEnabled = enabled;
+            OfferingsTab.IsEnabled = enabled;
+            Reports.IsEnabled = enabled;
+            AdministrationTab.IsEnabled = enabled;
+            AboutTab.IsEnabled = enabled;
 
-            MainRibbon.IsEnabled = v;
+            MainRibbon.IsEnabled = enabled;
 
-            VorlagenTab.IsEnabled = v;
-            BackupTab.IsEnabled = v;
+            VorlagenTab.IsEnabled = enabled;
+            BackupTab.IsEnabled = enabled;
 
         }
 
@@ -848,7 +848,7 @@ namespace VALRELIO.Gui {
             PrintDropDownButton.IsOpen = false;
             new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.AG), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
-        private void OfferingGroupUntlListPrintButton_Click(object sender, RoutedEventArgs e) {
+        private void OfferingGroupUntilListPrintButton_Click(object sender, RoutedEventArgs e) {
             PrintDropDownButton.IsOpen = false;
             new VALRELIO.DialogWindows.PrintPreviewWindow(new OfferingListPrinter(Configuration, Students, Offerings.Where((o) => o.OfferingType == OfferingType.GROUP_UNTIL_13), LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }

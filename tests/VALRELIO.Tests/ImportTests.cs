@@ -38,7 +38,7 @@ namespace VALRELIO.Tests
         {
             const string main = "http://schemas.openxmlformats.org/spreadsheetml/2006/main", relationships = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
             string sheet = string.Concat(Rows.Select(row => "<row>" + string.Concat(row.Select(cell => $"<c t=\"inlineStr\"><is><t>{cell}</t></is></c>")) + "</row>"));
-            AssertImported(new LuSDkImporter(), Zip("a.xlsx",
+            AssertImported(new LuSDImporter(), Zip("a.xlsx",
                 ("xl/workbook.xml", $"<workbook xmlns=\"{main}\" xmlns:r=\"{relationships}\"><sheets><sheet name=\"S\" sheetId=\"1\" r:id=\"s\"/></sheets></workbook>"),
                 ("xl/_rels/workbook.xml.rels", $"<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"s\" Type=\"{relationships}/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>"),
                 ("xl/worksheets/sheet1.xml", $"<worksheet xmlns=\"{main}\"><sheetData>{sheet}</sheetData></worksheet>")));
@@ -91,7 +91,7 @@ namespace VALRELIO.Tests
         public void MissingColumnsOrUnreadableFileGivesNull()
         {
             Assert.Null(new MagellanImporter().Import(Write("b.txt", "Name;Klasse\r\nMüller;1a"), null, null, new Recorder()));
-            Assert.Null(new LuSDkImporter().Import(Write("b.xlsx", Text), null, null, new Recorder()));
+            Assert.Null(new LuSDImporter().Import(Write("b.xlsx", Text), null, null, new Recorder()));
         }
 
         private void AssertImported(IImporter importer, string fileName)

@@ -9,7 +9,7 @@ namespace VALRELIO.Import
     /// <summary>
     /// An xlsx workbook: the first worksheet, its first row the header.
     /// </summary>
-    public class LuSDkImporter : AbstractImporter
+    public class LuSDImporter : AbstractImporter
     {
         protected override List<string[]> ReadTable(string fileName)
         {

@@ -15,7 +15,7 @@ namespace VALRELIO.Commands
         public override void Execute(object parameter)
         {
             // LuSD exports are xlsx workbooks and go through the shared import flow.
-            Import(new LuSDkImporter(), "xlsx");
+            Import(new LuSDImporter(), "xlsx");
         }
     }
 }
