@@ -66,7 +66,7 @@ namespace VALRELIO.Entities
 				ForthClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("4") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 5).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
 				StudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 5).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 ActualStudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 5).Count()
-            }); ;
+            });
 
 			FulltimeStudentCount.Add(new FullTimeOverviewReportLine()
 			{
@@ -77,7 +77,7 @@ namespace VALRELIO.Entities
 				ForthClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("4") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 4).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 StudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 4).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 ActualStudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 4).Count()
-            }); ;
+            });
 
 			FulltimeStudentCount.Add(new FullTimeOverviewReportLine()
 			{
@@ -87,7 +87,7 @@ namespace VALRELIO.Entities
 				ThirdClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("3") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 3).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1), 
 				ForthClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("4") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 3).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),				StudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 3).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 ActualStudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 3).Count()
-            }); ;
+            });
 
 			FulltimeStudentCount.Add(new FullTimeOverviewReportLine()
 			{
@@ -97,7 +97,7 @@ namespace VALRELIO.Entities
 				ThirdClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("3") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 2).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1), 
 				ForthClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("4") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 2).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),				StudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 2).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 ActualStudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 2).Count()
-            }); ;
+            });
 
 			FulltimeStudentCount.Add(new FullTimeOverviewReportLine()
 			{
@@ -107,7 +107,7 @@ namespace VALRELIO.Entities
 				ThirdClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("3") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 1).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1), 
 				ForthClassFulltime = students.Where(s => s.SchoolClass.Name.StartsWith("4") && s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 1).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),				StudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 1).Sum(p => p.NeedsSpecialEducation ? factorSpecialEducation : 1),
                 ActualStudentCount = students.Where(s => s.Participations.Where(p => p.Offering.FullDay).Select(p => p.Offering.Day).Distinct().Count() == 1).Count()
-            }); ;
+            });
 			foreach (var o in FulltimeStudentCount)
 			{
 				// Each full day weighs one tenth of a position per weighted child. Example: 4 days

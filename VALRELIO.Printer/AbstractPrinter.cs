@@ -92,8 +92,7 @@ namespace VALRELIO.Printer
                     RightMargin = Unit.FromCentimeter(1)
                 }
             };
-            var footerParagraph = (Paragraph) document.AddSection().Footers.Primary.AddParagraph();
-            footerParagraph.AddFormattedText($"{Consts.APP_TITLE}. Lizensiert für {licenceOwner}", FONT_FOOTER);
+            document.AddSection().Footers.Primary.AddParagraph().AddFormattedText($"{Consts.APP_TITLE}. Lizensiert für {licenceOwner}", FONT_FOOTER);
             return document;
         }
 
@@ -114,8 +113,7 @@ namespace VALRELIO.Printer
             // takes the font's values as they are when it is added.
             FONT_HEADING.Color = headingForegroundColor;
             var cell = row.Cells[0];
-            var paragraph = (Paragraph) cell.AddParagraph();
-            paragraph.AddFormattedText(heading, FONT_HEADING);
+            cell.AddParagraph().AddFormattedText(heading, FONT_HEADING);
             document.LastSection.AddParagraph().AddLineBreak();
         }
 
@@ -140,7 +138,6 @@ namespace VALRELIO.Printer
         protected void AddRow(Table table, string[] values, bool tableHeader=false, bool oneRowTable = false)
         {
             var row = table.AddRow();
-            var paragraph = (Paragraph) null;
             Font currentFont = null;
             if (tableHeader)
             {
@@ -180,8 +177,7 @@ namespace VALRELIO.Printer
 
             for (var k = 0; k < values.Length; k++)
             {
-                paragraph = row[k].AddParagraph();
-                paragraph.AddFormattedText(values[k], currentFont);
+                row[k].AddParagraph().AddFormattedText(values[k], currentFont);
             }
         }
 
@@ -347,7 +343,7 @@ namespace VALRELIO.Printer
 
         protected void AddHint(Document document, string message)
         {
-            var paragraph = (Paragraph)document.LastSection.AddParagraph();
+            var paragraph = document.LastSection.AddParagraph();
             // "#FFFFE5E5" is ARGB; ToMigraDocColor keeps only R, G and B and drops the alpha.
             paragraph.Format.Shading.Color = ToMigraDocColor((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFFE5E5"));
             paragraph.Format.Borders.Color = Colors.Red;

@@ -133,7 +133,7 @@ namespace VALRELIO.Printer
                 row2.BottomPadding = 1;
                 row2.TopPadding = 1;
                 row1.Format.Font.Bold = true;
-                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS); ;
+                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS);
                 // MergeDown = 1 makes the label cell span both rows of this acronym.
                 row1[0].MergeDown = 1;
                 row1[0].Shading.Color = this.groupBackgroundColor;
@@ -199,7 +199,7 @@ namespace VALRELIO.Printer
                 row2.BottomPadding = 1;
                 row2.TopPadding = 1;
                 row1.Format.Font.Bold = true;
-                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS); ;
+                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS);
                 row1[0].MergeDown = 1;
                 // The label cell and every filled weekday cell get the same colour, so a block can
                 // be picked out by its type.
@@ -259,7 +259,7 @@ namespace VALRELIO.Printer
                 row2.BottomPadding = 1;
                 row2.TopPadding = 1;
                 row1.Format.Font.Bold = true;
-                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS); ;
+                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS);
                 row1[0].MergeDown = 1;
                 row1[0].Shading.Color = this.learntimeBackgroundColor;
                 row1[0].VerticalAlignment = VerticalAlignment.Center;
@@ -321,7 +321,7 @@ namespace VALRELIO.Printer
                 row3.BottomPadding = 1;
                 row3.TopPadding = 1;
                 row1.Format.Font.Bold = true;
-                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS); ;
+                row1[0].AddParagraph().AddFormattedText(distinctAcronym, FONT_CELLS);
                 // MergeDown = 2 makes the label cell span all three club rows. It must stay one
                 // less than the number of rows added above.
                 row1[0].MergeDown = 2;

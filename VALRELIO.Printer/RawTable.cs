@@ -90,11 +90,10 @@ namespace VALRELIO.Printer
         {
             // A throwaway PDF page supplies the XGraphics needed for MeasureString. Only the Width
             // is used.
-            var width = XGraphics.FromPdfPage(new PdfDocument().AddPage()).MeasureString(str,
+            return XGraphics.FromPdfPage(new PdfDocument().AddPage()).MeasureString(str,
                  new XFont(font.Name,
                      font.Size,
                      XFontStyle.Bold)).Width;
-            return width;
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace VALRELIO.Commands
         public override void Execute(object parameter)
         {
             // The window is modeless, so the main window stays usable while the PDF is shown.
-            PDFWindow pdfWindow = new PDFWindow(MainWindow);
-            pdfWindow.Show();
+            new PDFWindow(MainWindow).Show();
         }
     }
 }

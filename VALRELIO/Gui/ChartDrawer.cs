@@ -34,20 +34,20 @@ namespace VALRELIO.Gui
             // Single() requires exactly one FulltimeStudentCount entry for each of 1 to 5 days. A
             // missing or duplicated day count throws here. Slices are added from 5 days down to 1,
             // which fixes their order in the pie.
-            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() {Label = "5 Tage", Value =(double?) report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 5).Single().StudentCount});
-            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "4 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 4).Single().StudentCount });
-            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "3 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 3).Single().StudentCount });
-            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "2 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 2).Single().StudentCount });
-            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "1 Tag", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 1).Single().StudentCount });
+            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() {Label = "5 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 5).Single().StudentCount});
+            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "4 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 4).Single().StudentCount });
+            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "3 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 3).Single().StudentCount });
+            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "2 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 2).Single().StudentCount });
+            fullTimePieChart.Series.First().DataPoints.Add(new PieDataPoint() { Label = "1 Tag", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 1).Single().StudentCount });
 
             // Same five slices as the first pie, but built from ActualStudentCount instead of the
             // planned StudentCount.
             fullTimePieChart2.Series.First().DataPoints.Clear();
-            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "5 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 5).Single().ActualStudentCount });
-            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "4 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 4).Single().ActualStudentCount });
-            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "3 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 3).Single().ActualStudentCount });
-            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "2 Tage", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 2).Single().ActualStudentCount });
-            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "1 Tag", Value = (double?)report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 1).Single().ActualStudentCount });
+            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "5 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 5).Single().ActualStudentCount });
+            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "4 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 4).Single().ActualStudentCount });
+            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "3 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 3).Single().ActualStudentCount });
+            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "2 Tage", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 2).Single().ActualStudentCount });
+            fullTimePieChart2.Series.First().DataPoints.Add(new PieDataPoint() { Label = "1 Tag", Value = report.FulltimeStudentCount.Where(o => o.DaysInFulltime == 1).Single().ActualStudentCount });
         }
 
         /// <summary>

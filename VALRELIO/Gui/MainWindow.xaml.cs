@@ -557,10 +557,8 @@ namespace VALRELIO.Gui {
                 // The clipboard format name is the full type name of CopyItem. The paste branch
                 // checks for the same key, so data from other programs is not treated as copied
                 // offerings.
-                DataFormat dat = new DataFormat(typeof(CopyItem).FullName, 1);
-
                 DataObject content = new DataObject();
-                content.SetData(dat.Name, copyItems.ToArray());
+                content.SetData(typeof(CopyItem).FullName, copyItems.ToArray());
 
                 // Passing false means the data is not kept after the application exits.
                 Clipboard.SetDataObject(content, false);                
@@ -876,21 +874,18 @@ namespace VALRELIO.Gui {
 
         private void PrintFullTimeOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FullTimeOverviewPrinter(Configuration, LearntimeTable, AgGroupTable, LunchTable, GroupTable, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
-            previewWindow.ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new FullTimeOverviewPrinter(Configuration, LearntimeTable, AgGroupTable, LunchTable, GroupTable, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
         }
 
         private void PrintFulltimeStudentCountOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new FulltimeStudentCountPrinter(Configuration, FulltimeStudentCountGridView, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT);
-            previewWindow.ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new FulltimeStudentCountPrinter(Configuration, FulltimeStudentCountGridView, Report, LicenceInformation.LicenceOwner), Orientation.PORTRAIT).ShowDialog();
 
         }
 
         private void PrintOverviewButton_Click(object sender, RoutedEventArgs e) {
 
-            VALRELIO.DialogWindows.PrintPreviewWindow previewWindow = new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.LANDSCAPE);
-            previewWindow.ShowDialog();
+            new VALRELIO.DialogWindows.PrintPreviewWindow(new OverviewPrinter(Configuration, Students.ToList(), Offerings.ToList(), LicenceInformation.LicenceOwner), Orientation.LANDSCAPE).ShowDialog();
         }
 
         private void ShowSchoolClassesOverviewButton_Click(object sender, RoutedEventArgs e) {
@@ -1041,8 +1036,7 @@ namespace VALRELIO.Gui {
 
             BackupInfo backupInfo = BackupInfosGridView.SelectedItem as BackupInfo;
 
-            RestoreDataCommand r = new RestoreDataCommand(this);
-            r.Execute(backupInfo);
+            new RestoreDataCommand(this).Execute(backupInfo);
 
         }
 

@@ -69,8 +69,7 @@ namespace VALRELIO.Gui
             Version version = new Version(currentVersion);
             if (new Version(major + "." + minor + "." + build) > version )
             {
-                var w = new MessageWindow(null, msg, System.Windows.MessageBoxButton.OK);
-                w.ShowDialog();
+                new MessageWindow(null, msg, System.Windows.MessageBoxButton.OK).ShowDialog();
             }
             
         }
